@@ -4,7 +4,7 @@ using UnityEngine;
 /// Drains a GUITexture bar over timeLenght seconds, shifting its colour as it crosses the warning
 /// and critical fractions.
 /// </summary>
-public class TimerController : MonoBehaviour {
+public class Game01TimerController : MonoBehaviour {
 	
 	Time startTime;
 	public bool isRunning;
@@ -16,6 +16,9 @@ public class TimerController : MonoBehaviour {
 	public float warningAreaFactor = 0.6f;
 	public float criticalAreaFactor = 0.3f;
 	
+	// True once the bar has run out; ResetTimer refills it.
+	public bool isOver { get { return scaleFactor <= 0; } }
+	
 	// Use this for initialization
 	void Start () {
             	
@@ -25,7 +28,7 @@ public class TimerController : MonoBehaviour {
 	/// Refills the bar and resets it to half-alpha grey, but leaves it stopped; the caller must set
 	/// isRunning to start it.
 	/// </summary>
-	public void restartTimer(){
+	public void ResetTimer(){
 		scaleFactor = 1;
 		Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
 		this.guiTexture.color = color;
@@ -34,6 +37,13 @@ public class TimerController : MonoBehaviour {
 		pixelInset.width = this.barLenght;
 		this.guiTexture.pixelInset = pixelInset;
 		
+	}
+	
+	/// <summary>
+	/// Whole seconds left, rounded up.
+	/// </summary>
+	public int GetCurrentTime(){
+		return Mathf.Max(0, Mathf.CeilToInt(scaleFactor * timeLenght));
 	}
 
 	// Update is called once per frame
