@@ -246,6 +246,7 @@ public class Game03BinayNumberText : MonoBehaviour {
 			// The sign is visible here, so getCurrentValue keeps the sign.
 			if ( getCurrentValue () >= 0 ) signMesh.text = "+";
 			else signMesh.text = "-";
+			signMesh.Commit();
 
 		}
 	}

@@ -6,16 +6,16 @@ using Xunit;
 
 public class Game01Tests {
 
-	public static T Get<T> (string name) where T : Component {
+	internal static T Get<T> (string name) where T : Component {
 		return Engine.Objects.First(go => go.name == name).GetComponent<T>();
 	}
 
-	public static PersistentDataController Data () {
+	internal static PersistentDataController Data () {
 		return GameObject.FindWithTag("PersistentData").GetComponent<PersistentDataController>();
 	}
 
 	// From the start through the menu's pick, the first help closed and the countdown over.
-	public static void Play (string prefix, string level = "Facile") {
+	internal static void Play (string prefix, string level = "Facile") {
 		Scenes.Start(prefix);
 		Engine.Run(0.1f);
 		Engine.Click(level);
@@ -68,6 +68,12 @@ public class Game01Tests {
 	[Fact]
 	public void RightAnswerScoresAndBringsANewNumber () {
 		Play("Game01");
+		Engine.Click("Cage0");
+		Engine.Frame();
+		Assert.Equal("JJ Push", Get<tk2dAnimatedSprite>("Elephant0").playingClip);
+		Assert.Equal("On", Get<tk2dAnimatedSprite>("CageButton0").playingClip);
+		Assert.Equal("On", Get<tk2dAnimatedSprite>("BinaryHint0").playingClip);
+		Engine.Click("Cage0");
 		int number = Number;
 		Answer(number);
 		Engine.Run(2f);

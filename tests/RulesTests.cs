@@ -16,7 +16,12 @@ public class RulesTests {
 		Engine.Run(0.5f);
 		Assert.Equal(2, timer.GetCurrentTime());
 		Assert.False(timer.isOver);
-		Engine.Run(2f);
+		Engine.Run(0.5f);
+		Assert.True(timer.guiTexture.color.r > 0.5f);
+		Engine.Run(0.7f);
+		Assert.True(timer.guiTexture.color.g < 0.5f);
+		Assert.Equal(15, Mathf.RoundToInt(timer.guiTexture.pixelInset.width));
+		Engine.Run(1f);
 		Assert.True(timer.isOver);
 		Assert.False(timer.isRunning);
 		Assert.Equal(0, timer.GetCurrentTime());

@@ -15,6 +15,10 @@ namespace UnityEngine {
 			return obj != null && obj.alive;
 		}
 
+		public override string ToString () {
+			return name + " (" + GetType().Name + ")";
+		}
+
 		public static void DontDestroyOnLoad (Object target) {
 			GameObject go = target as GameObject ?? (target as Component).gameObject;
 			go.transform.root.gameObject.keepOnLoad = true;
