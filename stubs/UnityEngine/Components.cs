@@ -16,7 +16,6 @@ namespace UnityEngine {
 	}
 
 	public class AudioSource : Behaviour {
-		public AudioClip clip;
 		private bool playing;
 		private bool paused;
 

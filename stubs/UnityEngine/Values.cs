@@ -13,7 +13,6 @@ namespace UnityEngine {
 		public float x, y, z;
 		public Vector3 (float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 
-		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
 		public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
@@ -21,7 +20,6 @@ namespace UnityEngine {
 		public static Vector3 operator + (Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator - (Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator * (Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-		public override string ToString () { return string.Format("({0:0.00}, {1:0.00}, {2:0.00})", x, y, z); }
 	}
 
 	public struct Color {
@@ -42,9 +40,7 @@ namespace UnityEngine {
 		public static int RoundToInt (float f) { return (int) Math.Round(f, MidpointRounding.ToEven); }
 		public static int CeilToInt (float f) { return (int) Math.Ceiling(f); }
 		public static int Abs (int value) { return Math.Abs(value); }
-		public static float Abs (float f) { return Math.Abs(f); }
 		public static int Max (int a, int b) { return Math.Max(a, b); }
-		public static int Min (int a, int b) { return Math.Min(a, b); }
 	}
 
 	public static class Random {
