@@ -1,4 +1,4 @@
-// Stand-in for the HOTween tweening library: moves a Vector3 property of a target to its end value over frames.
+// Stand-in for the HOTween tweening library: moves a Vector3 field of a target (Transform.localPosition here) to its end value over frames.
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -22,27 +22,22 @@ namespace Holoville.HOTween {
 
 		public static void To (object target, float duration, string property, Vector3 endValue) {
 			Init(true, true, true);
-			PropertyInfo info = target.GetType().GetProperty(property);
-			FieldInfo fieldInfo = info == null ? target.GetType().GetField(property) : null;
-			Tween tween = new Tween { target = target, propertyInfo = info, fieldInfo = fieldInfo, duration = duration, end = endValue };
+			Tween tween = new Tween { target = target, member = target.GetType().GetField(property), duration = duration, end = endValue };
 			tween.start = tween.Value;
-			if (overwrite) runner.tweens.RemoveAll(t => t.target == target && t.Name == property);
+			if (overwrite) runner.tweens.RemoveAll(t => t.target == target && t.member == tween.member);
 			runner.tweens.Add(tween);
 		}
 	}
 
 	internal class Tween {
 		public object target;
-		public PropertyInfo propertyInfo;
-		public FieldInfo fieldInfo;
+		public FieldInfo member;
 		public float duration, elapsed;
 		public Vector3 start, end;
 
-		public string Name { get { return propertyInfo != null ? propertyInfo.Name : fieldInfo.Name; } }
-
 		public Vector3 Value {
-			get { return (Vector3) (propertyInfo != null ? propertyInfo.GetValue(target) : fieldInfo.GetValue(target)); }
-			set { if (propertyInfo != null) propertyInfo.SetValue(target, value); else fieldInfo.SetValue(target, value); }
+			get { return (Vector3) member.GetValue(target); }
+			set { member.SetValue(target, value); }
 		}
 
 		// One frame's step; true once the end value is reached.

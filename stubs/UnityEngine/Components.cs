@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine's built-in components: they keep their state, and play sounds by printing them.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine {
 
