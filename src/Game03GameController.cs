@@ -389,28 +389,28 @@ public class Game03GameController : MonoBehaviour {
 				if ( mainComputerMult.IsRightValue() && !mainComputerMult.IsTimeEnded()){
 					
 					mainComputerMult.Hide();
+					// Adds 100 per unit GetCurrentTime returns. For example, 14000 + 100 * 12 =
+					// 15200.
+					bonusTimePoints = bonusPoints + pointForBonusTime*mainComputerMult.GetCurrentTime();
 					mainComputerMult.ResetAll();
 					mainComputer.Show();
 					mainComputer.Stop();
 					okButton.DisableButton();
 					answerCounterController.gameObject.SetActive(true);
-					// Adds 100 per unit GetCurrentTime returns. For example, 14000 + 100 * 12 =
-					// 15200.
-					bonusTimePoints = bonusPoints + pointForBonusTime*mainComputerMult.GetCurrentTime();
 					pauseButtonController.gameObject.SetActive(true);
 					gameState = "win_round";
 					
 				} else {
 					
 					mainComputerMult.Hide();
+					// Shown on the lose screen but never added to globalPoints; init clears it.
+					bonusTimePoints = bonusPoints + pointForBonusTime*mainComputerMult.GetCurrentTime();
 					mainComputerMult.ResetAll();
 					mainComputer.Show();
 					mainComputer.Stop();
 					mainComputer.DisableInput();
 					okButton.DisableButton();
 					answerCounterController.gameObject.SetActive(true);
-					// Shown on the lose screen but never added to globalPoints; init clears it.
-					bonusTimePoints = bonusPoints + pointForBonusTime*mainComputerMult.GetCurrentTime();
 					pauseButtonController.gameObject.SetActive(true);
 					gameState = "lose_round";
 					

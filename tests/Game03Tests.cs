@@ -113,11 +113,14 @@ public class Game03Tests {
 		Assert.Equal(4, bonus.passesValue.Count(p => p.IsVisible()));
 		Engine.Click("Pass0");
 		Assert.Equal(bonus.firstValue.getCurrentValue(), bonus.passesValue[0].getCurrentValue());
-		Answer(bonus.inputValue, bonus.firstValue.getCurrentValue() * bonus.secondValue.getCurrentValue());
+		Enter(bonus.inputValue, bonus.firstValue.getCurrentValue() * bonus.secondValue.getCurrentValue());
+		Engine.Run(10.5f);
+		Assert.True(Engine.Click("OkButton"));
 		Engine.Run(0.1f);
 		Assert.Equal("win", Clip("WinLose"));
-		Assert.Equal("59.000", Shown("SecondsPoints"));
-		Assert.Equal("89.000", Shown("TotalPoints"));
+		// The 56.000 bonus plus 100 for each of the 20 seconds left.
+		Assert.Equal("58.000", Shown("SecondsPoints"));
+		Assert.Equal("88.000", Shown("TotalPoints"));
 	}
 
 	[Fact]
@@ -129,6 +132,7 @@ public class Game03Tests {
 		Engine.Run(1.5f);
 		Assert.Equal("lose", Clip("WinLose"));
 		Assert.Equal("Riprova", Shown("ContinueButton"));
+		Assert.Equal("56.000", Shown("SecondsPoints"));
 		Assert.Equal(20000, Game.globalPoints);
 	}
 
