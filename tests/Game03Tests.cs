@@ -113,9 +113,8 @@ public class Game03Tests {
 		Assert.Equal(4, bonus.passesValue.Count(p => p.IsVisible()));
 		Engine.Click("Pass0");
 		Assert.Equal(bonus.firstValue.getCurrentValue(), bonus.passesValue[0].getCurrentValue());
-		Enter(bonus.inputValue, bonus.firstValue.getCurrentValue() * bonus.secondValue.getCurrentValue());
 		Engine.Run(10.5f);
-		Assert.True(Engine.Click("OkButton"));
+		Answer(bonus.inputValue, bonus.firstValue.getCurrentValue() * bonus.secondValue.getCurrentValue());
 		Engine.Run(0.1f);
 		Assert.Equal("win", Clip("WinLose"));
 		// The 56.000 bonus plus 100 for each of the 20 seconds left.
