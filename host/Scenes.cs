@@ -67,7 +67,6 @@ public static class Scenes {
 	static void Game01 () {
 		Game01GameController game = Make<Game01GameController>("Game");
 		game.gameObject.AddComponent<AudioSource>();
-		game.gameType = "rounds";
 		Shared(out game.answerCounterController, out game.pointsController, out game.roundScreenController,
 			out game.endRoundScreenController, out game.helpScreenController, out game.pauseButtonController);
 

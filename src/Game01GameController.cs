@@ -401,12 +401,12 @@ public class Game01GameController : MonoBehaviour {
 	// IS GAME OVER
 	
 	private string isGameOver () {
-		// With gameType "arcade" a round never ends here. Only other types check the timer and the
-		// answers.
-		if (gameType == "arcade") {
+		// With gameType "arcade" play goes on while time and answers are left. Then, as for the
+		// other types, the checks below end the round.
+		if (gameType == "arcade" && !timerController.isOver && !answerCounterController.AllAnswered()) {
 			return "playing";
 		}
-		//altri tipi di partita
+		//altri tipi di partita, e fine del round arcade
 		else {
 			// Timeout is checked first, so if time runs out in the same frame the last answer
 			// lands, the round is lost.

@@ -187,13 +187,4 @@ public class Game01Tests {
 		Assert.Equal(2000, Game.pointForRightAnswer);
 		Assert.Equal("", Shown("DecimalHint1"));
 	}
-
-	[Fact]
-	public void ArcadeNeverEndsARound () {
-		Play("Game01");
-		Game.gameType = "arcade";
-		Engine.Run(30f);
-		Assert.True(Game.timerController.isOver);
-		Assert.DoesNotContain(Engine.Objects, go => go.name == "EndRoundScreen");
-	}
 }
