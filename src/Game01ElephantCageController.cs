@@ -103,7 +103,7 @@ public class Game01ElephantCageController : MonoBehaviour {
 	/// Clicks only arrive while the collider is enabled, so they are ignored during the gate
 	/// animations.
 	/// </summary>
-	void OnMouseUp () {
+	void OnMouseUpAsButton () {
 		currentValue = !currentValue;
 		clicked = true;
 	}

@@ -48,7 +48,7 @@ public class Game01GenericButtonController : MonoBehaviour {
 		transform.localScale = Vector3.one * initialScale;
 	}
 	
-	void OnMouseUp () {
+	void OnMouseUpAsButton () {
 		wasPushed = true; 
 		transform.localScale = Vector3.one * initialScale;
 	}

@@ -30,7 +30,7 @@ public class Game01HelpButtonController : MonoBehaviour {
 		transform.localScale = Vector3.one * initialScale;
 	}
 	
-	void OnMouseUp () {
+	void OnMouseUpAsButton () {
 		transform.localScale = Vector3.one * initialScale;
 		// The coroutine runs on this button's component, so it stops if this object is
 		// deactivated.

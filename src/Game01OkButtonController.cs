@@ -36,7 +36,7 @@ public class Game01OkButtonController : MonoBehaviour {
 		wasPushed = false;
 	}
 
-	void OnMouseUp () {
+	void OnMouseUpAsButton () {
 		wasPushed = true;
 	}
 

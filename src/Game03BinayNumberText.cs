@@ -322,7 +322,7 @@ public class Game03BinayNumberText : MonoBehaviour {
 		return isFalling;
 	}
 
-	void OnMouseUp()
+	void OnMouseUpAsButton()
 	{
         // only if the toggle is enabled
         if (IsToggleEnabled())

@@ -141,6 +141,9 @@ public class Game01Tests {
 		Assert.Contains(Engine.Objects, go => go.name == "HelpText1");
 		Assert.DoesNotContain(Engine.Objects, go => go.name == "HelpText2");
 		Assert.Equal(width, Get<GUITexture>("Timer").pixelInset.width);
+		Engine.Click(Get<Game01GenericButtonController>("BackButton").gameObject, false);
+		Engine.Run(0.1f);
+		Assert.Contains(Engine.Objects, go => go.name == "HelpScreen");
 		Engine.Click("BackButton");
 		Engine.Run(0.5f);
 		Assert.True(Get<GUITexture>("Timer").pixelInset.width < width);

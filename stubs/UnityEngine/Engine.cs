@@ -90,12 +90,14 @@ namespace UnityEngine {
 			return true;
 		}
 
-		public static bool Click (GameObject target) {
+		// Pressed on the object, then released over it, or elsewhere when releasedOver is false.
+		public static bool Click (GameObject target, bool releasedOver = true) {
 			Collider collider = target.GetComponent<Collider>();
 			if (!target.activeInHierarchy || collider == null || !collider.enabled) return false;
 			List<Component> receivers = target.components.FindAll(c => c is MonoBehaviour);
 			foreach (Component mb in receivers) Send(mb, "OnMouseDown");
 			foreach (Component mb in receivers) Send(mb, "OnMouseUp");
+			if (releasedOver) foreach (Component mb in receivers) Send(mb, "OnMouseUpAsButton");
 			return true;
 		}
 
