@@ -11,11 +11,13 @@ public class Game03MainComputerMult : MonoBehaviour {
 	/// </summary>
 	public Game01TimerController timer;
 	public Game03BinaryDigitInputController inputValue;
+	private Vector3 inputStartPosition;
 
 	// Use this for initialization
 	void Awake () {
 		// Reset in Awake so the timer is configured and running before first use.
 		ResetAll();
+		inputStartPosition = inputValue.transform.position;
 	}
 
 	public void ResetAll(){
@@ -56,8 +58,8 @@ public class Game03MainComputerMult : MonoBehaviour {
 			}
 		}
 
-		Vector3 currentPosition = inputValue.transform.position;
-		// The shift is relative to the current position, so every call moves it again. For
+		Vector3 currentPosition = inputStartPosition;
+		// The shift is relative to the scene's position, so a later call does not add to it. For
 		// example, n = 2 moves it up 0.32.
 		inputValue.gameObject.transform.position = new Vector3(currentPosition.x, currentPosition.y + (4 - numDigits)*0.16f, currentPosition.z);
 
