@@ -11,6 +11,8 @@ public class Game03JimmyJumboAreaController : MonoBehaviour {
 	public AudioClip mikeyMonkeyHappySound;
 
 	private bool is_animating;
+	// The latest animation started; an earlier one that ends leaves it playing.
+	private int lastAnimation;
 
 	// Use this for initialization
 	void Start () {
@@ -37,8 +39,10 @@ public class Game03JimmyJumboAreaController : MonoBehaviour {
 
 		AudioSource.PlayClipAtPoint(mikeyMonkeyAngrySound, transform.position, 0.5f);
 
+		int animation = ++lastAnimation;
 		// WaitForSeconds uses scaled time.
 		yield return new WaitForSeconds(3f);
+		if (animation != lastAnimation) yield break;
 		mikeyMonkey.Play("Waiting");
 		mikeyMonkeyScreen.Play("MMWaiting");
 		jimmyJumbo.Play("JJWaiting");
@@ -60,7 +64,9 @@ public class Game03JimmyJumboAreaController : MonoBehaviour {
 		AudioSource.PlayClipAtPoint(mikeyMonkeyHappySound, transform.position, 0.5f);
 		jimmyJumbo.Play("JJLose");
 
+		int animation = ++lastAnimation;
 		yield return new WaitForSeconds(3f);
+		if (animation != lastAnimation) yield break;
 		mikeyMonkey.Play("Waiting");
 		mikeyMonkeyScreen.Play("MMWaiting");
 		jimmyJumbo.Play("JJWaiting");
