@@ -22,7 +22,7 @@ public class Game01Init : MonoBehaviour {
 			 // grows with it, e.g. 0.5 gives 720.
 			 float progress = Application.GetStreamProgressForLevel(Application.loadedLevel+1);
 			float degree = 360 * 4 * progress;
-			wheel.transform.RotateAroundLocal(Vector3.forward, degree);
+			wheel.transform.RotateAroundLocal(Vector3.forward, degree * Mathf.Deg2Rad);
 			percentageLabel.text = (progress * 100).ToString() + "%";
 		} else {
 			// Once hidden, Update no longer runs, so this object does not reappear on its own.

@@ -154,8 +154,9 @@ namespace UnityEngine {
 			return children.Find(child => child.name == childName);
 		}
 
+		// The angle is in radians, as in Unity.
 		public void RotateAroundLocal (Vector3 axis, float angle) {
-			localEulerAngles = localEulerAngles + axis * angle;
+			localEulerAngles = localEulerAngles + axis * (angle * Mathf.Rad2Deg);
 		}
 	}
 

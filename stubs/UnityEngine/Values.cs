@@ -36,6 +36,8 @@ namespace UnityEngine {
 	}
 
 	public static class Mathf {
+		public const float Deg2Rad = (float) Math.PI / 180f;
+		public const float Rad2Deg = 180f / (float) Math.PI;
 		public static float Pow (float f, float p) { return (float) Math.Pow(f, p); }
 		public static int RoundToInt (float f) { return (int) Math.Round(f, MidpointRounding.ToEven); }
 		public static int CeilToInt (float f) { return (int) Math.Ceiling(f); }
