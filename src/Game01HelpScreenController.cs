@@ -20,8 +20,8 @@ public class Game01HelpScreenController : MonoBehaviour {
 	private PersistentDataController persistentData;
 	
 	void Awake () {
-		GameObject persitentDataGO = GameObject.FindWithTag("PersistentData");
-		persistentData = persitentDataGO.GetComponent(typeof(PersistentDataController)) as PersistentDataController;
+		GameObject persistentDataGO = GameObject.FindWithTag("PersistentData");
+		persistentData = persistentDataGO.GetComponent(typeof(PersistentDataController)) as PersistentDataController;
 
 		// HOTween v1.1+ needs to be initialized
         HOTween.Init(true, true, true);

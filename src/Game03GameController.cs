@@ -53,8 +53,8 @@ public class Game03GameController : MonoBehaviour {
 
 		// A PersistentData-tagged object must exist in the scene. It is looked up in Awake so it
 		// is ready before the first Update.
-		GameObject rsm = GameObject.FindWithTag("PersistentData");
-		persistentData = rsm.GetComponent (typeof (PersistentDataController)) as PersistentDataController;
+		GameObject persistentDataGO = GameObject.FindWithTag("PersistentData");
+		persistentData = persistentDataGO.GetComponent (typeof (PersistentDataController)) as PersistentDataController;
 
 	}
 
