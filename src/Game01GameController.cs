@@ -136,7 +136,7 @@ public class Game01GameController : MonoBehaviour {
 	
 			// Round n uses n+1 cages, so maxValue = 2^(n+1)-1. Round 3 gives 15 with four cages,
 			// and round 7 gives 255 with eight.
-			maxValue = (int) Mathf.Pow(2f, (float) (currentRoundNumber + 1)) - 1;
+			maxValue = (int) Mathf.Pow(2f, currentRoundNumber + 1) - 1;
 			
 			// fino ad un massimo di 8 gabbie 
 			buttonController.ScaleSizeByCages(currentRoundNumber + 1);

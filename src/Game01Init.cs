@@ -5,7 +5,7 @@ public class Game01Init : MonoBehaviour {
 	public GUIText percentageLabel;
 	
 	void Start () {
-		PersistentDataController persistentData = ((GameObject) GameObject.FindGameObjectWithTag("PersistentData")).GetComponent(typeof(PersistentDataController)) as PersistentDataController;
+		PersistentDataController persistentData = GameObject.FindGameObjectWithTag("PersistentData").GetComponent(typeof(PersistentDataController)) as PersistentDataController;
 	
 		// On first boot the menu scene is loaded on top of this one. Clearing isBooting keeps that
 		// to once.

@@ -146,7 +146,7 @@ public class Game03GameController : MonoBehaviour {
 			
 			// The largest value for the round's digit count. Round 1 gives 3 and round 7 gives
 			// 255.
-			maxValue = (int)Mathf.Pow(2, (currentRoundNumber+1)) -1;
+			maxValue = (int)Mathf.Pow(2, currentRoundNumber+1) -1;
 
 			mainComputer.DisableInput();
 			mainComputer.Show();
@@ -432,7 +432,7 @@ public class Game03GameController : MonoBehaviour {
 			if (answerCounterController.AllAnswered()){
 				mainComputer.Stop();
 				// Integer division: 7 / 2 = 3, so rounds 3 and 7 end with a bonus.
-				if ( currentRoundNumber == Mathf.RoundToInt((maxRoundNumber/2)) || currentRoundNumber == maxRoundNumber ){
+				if ( currentRoundNumber == Mathf.RoundToInt(maxRoundNumber/2) || currentRoundNumber == maxRoundNumber ){
 					return "bonus";
 				} else {
 					return "win_round";
