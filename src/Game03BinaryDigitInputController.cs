@@ -34,8 +34,7 @@ public class Game03BinaryDigitInputController : MonoBehaviour {
 			// digit. For example, 1,0,1 gives 1 + 0 + 4 = 5.
 			if ( !digits[i].gameObject.activeSelf ) break;
 
-			float pow = (Mathf.Pow(2,i));
-			val += digits[i].getCurrentValue() * Mathf.RoundToInt(pow);
+			val += digits[i].getCurrentValue() * Mathf.RoundToInt(Mathf.Pow(2,i));
 
 		}
 

@@ -266,10 +266,7 @@ public class Game03BinayNumberText : MonoBehaviour {
 
 			// The negative magnitude lies between |reference| and 2^n - 1. For example, with n = 3
 			// and reference 2 the result is -2 to -7.
-			float val = Random.Range(reference, Mathf.Pow(2,maxBinaryDigits) - 1);
-			int intVal = Mathf.RoundToInt(val);
-
-			return -1 * intVal;
+			return -1 * Mathf.RoundToInt(Random.Range(reference, Mathf.Pow(2,maxBinaryDigits) - 1));
 
 		}
 
@@ -278,8 +275,7 @@ public class Game03BinayNumberText : MonoBehaviour {
 	private int generateRandomValue(){
 		// Mathf.Pow returns a float, so the float overload is used and the result is rounded. With
 		// n = 3 the result is 0 to 7.
-		float res = Random.Range(0, Mathf.Pow(2,maxBinaryDigits) - 1);
-		return Mathf.RoundToInt(res);
+		return Mathf.RoundToInt(Random.Range(0, Mathf.Pow(2,maxBinaryDigits) - 1));
 	}
 
 	private string toBinaryString(int val, int maxBinaryDigits){

@@ -58,10 +58,9 @@ public class Game03MainComputerMult : MonoBehaviour {
 			}
 		}
 
-		Vector3 currentPosition = inputStartPosition;
 		// The shift is relative to the scene's position, so a later call does not add to it. For
 		// example, n = 2 moves it up 0.32.
-		inputValue.gameObject.transform.position = new Vector3(currentPosition.x, currentPosition.y + (4 - numDigits)*0.16f, currentPosition.z);
+		inputValue.gameObject.transform.position = new Vector3(inputStartPosition.x, inputStartPosition.y + (4 - numDigits)*0.16f, inputStartPosition.z);
 
 	}
 
@@ -99,15 +98,12 @@ public class Game03MainComputerMult : MonoBehaviour {
 		int secondVal = secondValue.getCurrentValue();
 
 		// Sign visibility decides whether the factors keep their sign.
-		int res = firstVal * secondVal;
-		return res;
+		return firstVal * secondVal;
 	}
 
 	public bool IsRightValue(){
 
-		int res = GetValue();
-
-		return (inputValue.GetValue() == res);
+		return (inputValue.GetValue() == GetValue());
 
 	}
 
